@@ -20,7 +20,7 @@ namespace XO
         /// Signature used for BeginInvoke/EndInvoke on a thread-pool thread; deviceEnumerator must
         /// match DoDeviceEnumeration.
         /// </summary>
-        public delegate T[] EnumeratorDelegate<T>();
+        private delegate T[] EnumeratorDelegate<T>(IEnumerable<IDeviceEnumerator> deviceEnumerators, StringDelegate updateStatus);
 
         #region Constants
         const string strEnumerationInProgress = "Searching...";
@@ -52,6 +52,7 @@ namespace XO
 
         #region Core Functionality
         List<IDeviceEnumerator> deviceEnumerators;
+        EnumeratorDelegate<IDevice> deviceEnumerator;
         IAsyncResult deviceEnumeratorResult;
         IDevice device;
 

@@ -468,6 +468,7 @@ namespace XO
 			this.menuSpectrumViewZoomSignal.Name = "menuSpectrumViewZoomSignal";
 			this.menuSpectrumViewZoomSignal.Size = new System.Drawing.Size( 142, 22 );
 			this.menuSpectrumViewZoomSignal.Text = "Zoom Signal";
+			this.menuSpectrumViewZoomSignal.Click += new System.EventHandler( this.menuSpectrumViewZoomSignal_Click );
 			// 
 			// menuSpectrumViewZoomOut
 			// 
@@ -733,6 +734,7 @@ namespace XO
 			this.comboBoxCount.Name = "comboBoxCount";
 			this.comboBoxCount.Size = new System.Drawing.Size( 75, 25 );
 			this.comboBoxCount.SelectedIndexChanged += new System.EventHandler( this.comboBoxCount_SelectedIndexChanged );
+			this.comboBoxCount.KeyDown += new System.Windows.Forms.KeyEventHandler( this.textBoxCount_KeyDown );
 			// 
 			// timerUpdateControls
 			// 

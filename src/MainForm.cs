@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Collections.Generic;
 using SnS;
-using SnS.Boxing;
 using SnS.Controls;
 using SnS.Ranges;
 using SnS.Signals;
@@ -1083,6 +1082,9 @@ public partial class MainForm : System.Windows.Forms.Form
 		}
 
 		private void comboBoxRate_Setup( object sender, EventArgs args ) {
+		}
+
+		private void comboBoxRate_SelectedIndexChanged( object sender, EventArgs e ) {
 		}
 
 		private void comboBoxRate_Update( object sender, EventArgs e ) {
