@@ -24,6 +24,8 @@ namespace XO.Tests
             DeviceDriverManager.Initialize(AppDomain.CurrentDomain.BaseDirectory);
         }
 
+        public static XO.DeviceModel.IDeviceEnumerator[] Drivers { get { return DeviceDriverManager.Driver; } }
+
         public static void Run(Action body)
         {
             Exception error = null;
