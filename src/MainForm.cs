@@ -738,6 +738,10 @@ public partial class MainForm : System.Windows.Forms.Form
 
 					// channels
 					// show/hide channels that don't exist
+					toolStripChannels.Visible=true;
+					separatorChannelB.Visible=labelChannelB.Visible=comboBoxRangeChannelB.Visible=comboBoxCouplingChannelB.Visible=true;
+					separatorChannelC.Visible=labelChannelC.Visible=comboBoxRangeChannelC.Visible=comboBoxCouplingChannelC.Visible=true;
+					separatorChannelD.Visible=labelChannelD.Visible=comboBoxRangeChannelD.Visible=comboBoxCouplingChannelD.Visible=true;
 					if(converterModel.Channel.Count<4) {
 						separatorChannelD.Visible=false;
 						labelChannelD.Visible=false;

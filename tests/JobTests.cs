@@ -114,15 +114,17 @@ namespace XO.Tests
         {
             Ui.Run(() =>
             {
-                MainForm form = Open(FourChannels);
+                MainForm form = Open(TwoChannels);
                 IConverter first = Ui.Get<IConverter>(form, "converter");
                 string question = null;
                 Ui.AnswerMessage(DialogResult.Yes, text => question = text);
-                Ui.When<DeviceSelectionForm>(dialog => Choose(dialog, TwoChannels));
+                Ui.When<DeviceSelectionForm>(dialog => Choose(dialog, FourChannels));
                 Ui.Get<ToolStripMenuItem>(form, "menuDeviceEnumerate").PerformClick();
                 Assert.StartsWith("A device is already open.", question);
                 Assert.Equal(DeviceStates.Closed, first.State);
-                Assert.Equal(2, Ui.Get<IConverter>(form, "converter").Setup.Channel.Count);
+                Assert.Equal(4, Ui.Get<IConverter>(form, "converter").Setup.Channel.Count);
+                Assert.All(new[] { "comboBoxRangeChannelC", "comboBoxCouplingChannelC", "comboBoxRangeChannelD", "comboBoxCouplingChannelD" },
+                    name => Assert.True(Combo(form, name).Available && Combo(form, name).Items.Count > 0));
             });
         }
 
