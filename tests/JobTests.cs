@@ -226,6 +226,7 @@ namespace XO.Tests
                 Assert.Equal(5000, type("5000"));
                 Assert.Equal(5000 / chosen.SamplingRate, View(form).RangeX.High, 9);
                 Assert.Equal(20000, type("20k"));
+                Assert.Equal(2010000, type("2.01M"));
                 string message = null;
                 Ui.AnswerMessage(DialogResult.OK, text => message = text);
                 Assert.Equal(100, type("50"));

@@ -69,7 +69,7 @@ namespace SimulatedScope
 
     internal class AcquisitionModel : IAcquisitionModel
     {
-        private static readonly RangeL countLimits = new RangeL(100, 1000000);
+        private static readonly RangeL countLimits = new RangeL(100, 10000000);
         private static readonly double[] rates = CreateRates(10, 1e8);
         private double rate;
         private long count;

@@ -31,7 +31,7 @@ namespace SnS.Units
         public string Quantity { get { return quantity; } }
         public double Value { get { return value; } }
 
-        /// <summary>Three significant digits and an SI prefix, e.g. 0.01 s gives "10 ms".</summary>
+        /// <summary>An SI prefix and at most two decimals, e.g. 0.01 s gives "10 ms".</summary>
         public string ToString(double value)
         {
             if (double.IsNaN(value) || double.IsInfinity(value) || value == 0)
@@ -54,20 +54,21 @@ namespace SnS.Units
             if (text == null) { return false; }
             string s = text.Trim();
             if (symbol.Length > 0 && s.EndsWith(symbol, StringComparison.Ordinal)) { s = s.Substring(0, s.Length - symbol.Length).TrimEnd(); }
-            double factor = 1;
+            // The prefix becomes a decimal exponent, so that "2.01M" reads as exactly 2010000.
+            string exponent = "";
             if (s.Length > 1)
             {
                 string last = s.Substring(s.Length - 1);
                 int index = last == "u" ? Array.IndexOf(prefixes, "µ") : Array.IndexOf(prefixes, last);
                 if (index >= 0)
                 {
-                    factor = Math.Pow(1000, index - unitPrefix);
+                    exponent = "e" + (3 * (index - unitPrefix)).ToString(CultureInfo.InvariantCulture);
                     s = s.Substring(0, s.Length - 1).TrimEnd();
                 }
             }
             double number;
-            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) { return false; }
-            result = new Unit(symbol, quantity, number * factor);
+            if (!double.TryParse(s + exponent, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) { return false; }
+            result = new Unit(symbol, quantity, number);
             return true;
         }
 
