@@ -82,10 +82,5 @@ namespace XO
         {
             return item.coupling;
         }
-
-        public override string ToString()
-        {
-            return coupling.ToString();
-        }
     }
 }

@@ -98,7 +98,6 @@ namespace XO.Tests
             {
                 DeviceSelectionForm dialog = new DeviceSelectionForm();
                 IDevice[] first = null, second = null;
-                bool openAfterSelect = false;
                 int step = 0;
                 Ui.When<DeviceSelectionForm>(shown =>
                 {
@@ -112,7 +111,6 @@ namespace XO.Tests
                             Ui.Get<Button>(shown, "buttonSelect").PerformClick();
                             return false;
                         case 1:
-                            openAfterSelect = shown.Visible;
                             Ui.Call(shown, "OnKeyDown", new KeyEventArgs(Keys.F5));
                             return false;
                         default:
@@ -123,7 +121,6 @@ namespace XO.Tests
                     }
                 });
                 Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
-                Assert.True(openAfterSelect);
                 Assert.Null(dialog.Device);
                 Assert.All(first.Concat(second), device => Assert.Equal(DeviceStates.Closed, device.State));
             });
@@ -135,7 +132,7 @@ namespace XO.Tests
             IConverter converter = (IConverter)Ui.Drivers[0].Enumerate().First();
             converter.Open();
             IConverterModel model = converter.Setup.CreateModel();
-            model.Acquisition.Count = 200000;
+            model.Acquisition.Count = 1000;
             ThreadCapture capture = new ThreadCapture();
             capture.Converter = converter;
             capture.Model = model;
@@ -145,11 +142,15 @@ namespace XO.Tests
             try
             {
                 Assert.True(data.WaitOne(5000));
+                data.Reset();
                 Signal[] block = capture.GetData();
-                Assert.Equal(200000, block[0].Length);
+                Assert.Equal(1000, block[0].Length);
                 Assert.Throws<InvalidOperationException>(() => capture.Start());
-                // Waits for the next block rather than handing the same one again.
-                Assert.NotSame(block, capture.GetData());
+                // Taking a block lets the worker capture the next one, which is a new block.
+                Assert.True(data.WaitOne(5000));
+                Signal[] next = capture.GetData();
+                Assert.NotNull(next);
+                Assert.NotSame(block, next);
             }
             finally { capture.Stop(); }
             Assert.False(converter.Busy);

@@ -33,8 +33,6 @@ namespace XO.DeviceModel
         public DeviceInformation(string shortName) { this.shortName = shortName; }
 
         public string ShortName { get { return shortName; } }
-
-        public override string ToString() { return shortName; }
     }
 
     /// <summary>
@@ -66,12 +64,10 @@ namespace XO.DeviceModel
 
     public class DeviceDriverErrorException : Exception
     {
-        public DeviceDriverErrorException(string message) : base(message) { }
     }
 
     public class DeviceAbortException : Exception
     {
-        public DeviceAbortException(string message) : base(message) { }
     }
 
     public class DeviceDisconnectedException : Exception

@@ -61,7 +61,6 @@ namespace SimulatedScope
                 setup.Count = acquisition.Count;
                 setup.CaptureMode = captureMode;
                 setup.TriggerEnabled = trigger.Enabled;
-                setup.AutoTrigger = trigger.AutoTrigger;
                 setup.TriggerSource = trigger.SourceIndex;
             }
         }
@@ -212,7 +211,6 @@ namespace SimulatedScope
         {
             sources = Array.ConvertAll(setup.Channels, c => new TriggerSource(c.Name, c.TriggerMode));
             Enabled = setup.TriggerEnabled;
-            autoTrigger = setup.AutoTrigger;
             condition = sources[setup.TriggerSource];
         }
 

@@ -33,7 +33,6 @@ namespace SimulatedScope
 
         internal ChannelSetup[] Channels { get { return channels; } }
         internal bool TriggerEnabled { get; set; }
-        internal double AutoTrigger { get; set; }
         /// <summary>Index of the channel whose edges trigger a block.</summary>
         internal int TriggerSource { get; set; }
 

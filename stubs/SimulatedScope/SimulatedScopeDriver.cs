@@ -1,5 +1,4 @@
 // Stand-in for scope hardware, which can't be had here: a simulated driver plug-in that XO finds and loads like a real one.
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;

@@ -20,15 +20,16 @@ namespace SnS.Controls
         public Color Color
         {
             get { return color; }
-            set { color = value; Changed?.Invoke(this, EventArgs.Empty); }
+            set { color = value; if (Changed != null) { Changed(this, EventArgs.Empty); } }
         }
     }
 
     /// <summary>A caption of the view (title or axis label); kept, not drawn.</summary>
     public class ViewCaption
     {
-        public bool Visible { get; set; } = true;
-        public string Text { get; set; } = "";
+        private bool visible = true;
+
+        public bool Visible { get { return visible; } set { visible = value; } }
     }
 
     public class AxisY
@@ -47,7 +48,7 @@ namespace SnS.Controls
         }
 
         public bool Visible { get { return visible; } set { visible = value; view.Invalidate(); } }
-        public LeftRightAlignment Alignment { get { return alignment; } set { alignment = value; view.Invalidate(); } }
+        public LeftRightAlignment Alignment { get { return alignment; } }
         public Color Color { get { return color; } set { color = value; view.Invalidate(); } }
     }
 
@@ -139,6 +140,9 @@ namespace SnS.Controls
 
         private readonly SignalChannelCollection channels = new SignalChannelCollection();
         private readonly AxisYCollection axesY;
+        private readonly ViewCaption title = new ViewCaption();
+        private readonly ViewCaption labelX = new ViewCaption();
+        private readonly ViewCaption labelY = new ViewCaption();
         private RangeD rangeX = new RangeD(0, 1);
         private RangeD rangeY = new RangeD(0, 1);
         private Grid grid;
@@ -159,9 +163,9 @@ namespace SnS.Controls
 
         public SignalChannelCollection Channel { get { return channels; } }
         public AxisYCollection AxesY { get { return axesY; } }
-        public ViewCaption Title { get; } = new ViewCaption();
-        public ViewCaption LabelX { get; } = new ViewCaption();
-        public ViewCaption LabelY { get; } = new ViewCaption();
+        public ViewCaption Title { get { return title; } }
+        public ViewCaption LabelX { get { return labelX; } }
+        public ViewCaption LabelY { get { return labelY; } }
 
         public int ChannelCount
         {
@@ -172,7 +176,6 @@ namespace SnS.Controls
         /// <summary>Channel 0's signal.</summary>
         public Signal Signal
         {
-            get { return channels.Count > 0 ? channels[0].Signal : null; }
             set
             {
                 if (channels.Count == 0 && value == null) { return; }
@@ -225,7 +228,6 @@ namespace SnS.Controls
 
         public int YAxisCount
         {
-            get { return axesY.Count; }
             set
             {
                 while (axesY.Count < value) { axesY.Add(LeftRightAlignment.Left, ForeColor); }
@@ -386,13 +388,13 @@ namespace SnS.Controls
             int column = int.MinValue;
             int count = 0;
             float lastX = 0, lastY = 0, min = 0, max = 0;
-            void CloseColumn()
+            MethodInvoker closeColumn = delegate ()
             {
                 if (count < 2) { return; }
                 points.Add(new PointF(column, min));
                 points.Add(new PointF(column, max));
                 points.Add(new PointF(lastX, lastY));
-            }
+            };
             for (int i = (int)first; i <= (int)last; i++)
             {
                 double value = signal[i];
@@ -401,7 +403,7 @@ namespace SnS.Controls
                 float y = Clamp(plot.Bottom - 1 - (value - rangeYc.Low) * scaleY);
                 if ((int)Math.Floor(x) != column)
                 {
-                    CloseColumn();
+                    closeColumn();
                     column = (int)Math.Floor(x);
                     count = 0;
                     min = y;
@@ -414,7 +416,7 @@ namespace SnS.Controls
                 min = Math.Min(min, y);
                 max = Math.Max(max, y);
             }
-            CloseColumn();
+            closeColumn();
             if (points.Count >= 2) { g.DrawLines(channel.Pen ?? Pens.Black, points.ToArray()); }
         }
 

@@ -61,7 +61,6 @@ namespace SnS.Signals
                 {
                     writer.Write(signal != null);
                     if (signal == null) { continue; }
-                    writer.Write(signal is SignalF);
                     writer.Write(signal.UnitX.Symbol);
                     writer.Write(signal.UnitX.Quantity);
                     writer.Write(signal.UnitY.Symbol);
@@ -82,16 +81,13 @@ namespace SnS.Signals
                 for (int s = 0; s < signals.Length; s++)
                 {
                     if (!reader.ReadBoolean()) { continue; }
-                    bool isF = reader.ReadBoolean();
                     Unit unitX = new Unit(reader.ReadString(), reader.ReadString());
                     Unit unitY = new Unit(reader.ReadString(), reader.ReadString());
                     double startX = reader.ReadDouble();
                     double scaleX = reader.ReadDouble();
                     double[] samples = new double[reader.ReadInt32()];
                     for (int i = 0; i < samples.Length; i++) { samples[i] = reader.ReadDouble(); }
-                    Signal signal;
-                    if (isF) { signal = new SignalF(startX, scaleX, Array.ConvertAll(samples, v => (float)v)); }
-                    else { signal = new Signal1(startX, scaleX, samples); }
+                    Signal signal = new Signal1(startX, scaleX, samples);
                     signal.UnitX = unitX;
                     signal.UnitY = unitY;
                     signals[s] = signal;
