@@ -40,13 +40,13 @@ namespace XO
                     // resolvable from the application's probing path.
                     Assembly ras = AppDomain.CurrentDomain.Load(f.Name.Substring(0, f.Name.LastIndexOf('.')));
 
-                    // Every type implementing IDeviceEnumerator is created through its public
-                    // parameterless constructor; one DLL can add several drivers.
+                    // Every class implementing IDeviceEnumerator that is not abstract is created through
+                    // its public parameterless constructor; one DLL can add several drivers.
                     foreach (Type t in ras.GetTypes())
                     {
                         foreach (Type i in t.GetInterfaces())
                         {
-                            if (i.Equals(typeof(IDeviceEnumerator)))
+                            if (i.Equals(typeof(IDeviceEnumerator)) && !t.IsAbstract)
                             {
                                 Trace.TraceInformation("DeviceDriverManager.FindDeviceDrivers: Found device driver. Loading...");
                                 IDeviceEnumerator enumerator = (IDeviceEnumerator)Activator.CreateInstance(t);

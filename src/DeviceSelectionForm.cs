@@ -187,8 +187,8 @@ namespace XO
         void OnDeviceEnumerationComplete(IAsyncResult result)
         {
             // The callback comes on a worker thread; it reposts itself so list items are touched
-            // only on the UI thread.
-            if (this.InvokeRequired)
+            // only on the UI thread, which a closed dialog no longer has a handle for.
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 this.BeginInvoke(new AsyncCallback(OnDeviceEnumerationComplete), new object[] { result });
                 return;
@@ -228,6 +228,9 @@ namespace XO
 
                     listViewDevices.Items.Add(item);
                 }
+
+                // A search that ends after the dialog closed closes what it opened, as OnClosed does.
+                if (!Visible) { CloseDevicesInListView(this.device); }
             }
             catch (Exception ex)
             {
@@ -276,8 +279,9 @@ namespace XO
         void MakeSelection()
         {
             Trace.TraceInformation("DeviceSelectionForm.MakeSelection()");
-            // With nothing selected the dialog stays open and Device keeps its previous value.
-            if (listViewDevices.SelectedItems.Count == 0) { return; }
+            // With nothing selected, or the item of a failed search, the dialog stays open and Device
+            // keeps its previous value.
+            if (listViewDevices.SelectedItems.Count == 0 || !(listViewDevices.SelectedItems[0].Tag is IDevice)) { return; }
             Trace.TraceInformation("DeviceSelectionForm.MakeSelection: device={0}", device);
             device = (IDevice)listViewDevices.SelectedItems[0].Tag;
             Trace.TraceInformation("DeviceSelectionForm.MakeSelection: device={0}", device);
@@ -367,7 +371,7 @@ namespace XO
         {
             // Reposted with BeginInvoke so the calling worker is not blocked waiting for the UI
             // thread.
-            if (this.InvokeRequired) { this.BeginInvoke((StringDelegate)this.UpdateStatus, newStatus); return; }
+            if (this.InvokeRequired && this.IsHandleCreated) { this.BeginInvoke((StringDelegate)this.UpdateStatus, newStatus); return; }
 
             labelStatus.Text = newStatus;
         }

@@ -278,6 +278,10 @@ public partial class MainForm : System.Windows.Forms.Form
 							converter.Setup.Save();
 							Signal[] signal=converter.GetData();
 							CheckGetDataReturn( converter, signal );
+							lock( captureCountLock ) {
+								lastCapture=DateTime.Now;
+								captureCount++;
+							}
 
 							if( converterModel!=null ) {
 								converter.Stop();
@@ -447,7 +451,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		private void DoEnumerate()
 		{
 			// A device that fails to close is forgotten. A device that closes cleanly keeps its
-			// reference until the dialog picks another one.
+			// reference until the dialog picks another one, and is opened again if it does not.
 			if(device!=null) {
 				try {
 					if( device.State==DeviceStates.Open )
@@ -461,6 +465,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			if( dlg.ShowDialog( this )==System.Windows.Forms.DialogResult.OK ) {
 				Device=dlg.Device;
 			}
+			OnDeviceChanged( this, null );
 		}
 		private void segmentationForm_RefreshView() {
 		}

@@ -157,8 +157,8 @@ namespace XO
                         Monitor.Exit(_lock);
                         // Released so handlers can call GetData or Busy from this callback without
                         // deadlocking.
-                        OnData(null);
-                        Monitor.Enter(_lock);
+                        try { OnData(null); }
+                        finally { Monitor.Enter(_lock); }
 
                         // Wait for process to consume data
                         if (!abort && signals != null) { Monitor.Wait(_lock); }
@@ -179,7 +179,8 @@ namespace XO
 
         private void OnData(EventArgs args)
         {
-            if (dataHandler != null) { dataHandler(this, args); }
+            EventHandler<EventArgs> handler = dataHandler;
+            if (handler != null) { handler(this, args); }
         }
 
         /// <summary>

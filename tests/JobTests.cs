@@ -125,6 +125,19 @@ namespace XO.Tests
                 Assert.Equal(4, Ui.Get<IConverter>(form, "converter").Setup.Channel.Count);
                 Assert.All(new[] { "comboBoxRangeChannelC", "comboBoxCouplingChannelC", "comboBoxRangeChannelD", "comboBoxCouplingChannelD" },
                     name => Assert.True(Combo(form, name).Available && Combo(form, name).Items.Count > 0));
+
+                // Cancelling the dialog keeps the device, which is open again.
+                IConverter second = Ui.Get<IConverter>(form, "converter");
+                Ui.AnswerMessage(DialogResult.Yes, text => { });
+                Ui.When<DeviceSelectionForm>(dialog =>
+                {
+                    if (Ui.Get<ListView>(dialog, "listViewDevices").Items.Count < 2) { return false; }
+                    dialog.Close();
+                    return true;
+                });
+                Ui.Get<ToolStripMenuItem>(form, "menuDeviceEnumerate").PerformClick();
+                Assert.Same(second, Ui.Get<IConverter>(form, "converter"));
+                Assert.Equal(DeviceStates.Open, second.State);
             });
         }
 

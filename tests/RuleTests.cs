@@ -1,8 +1,12 @@
 using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using SnS.Signals;
 using XO.DeviceModel;
 using Xunit;
@@ -78,17 +82,33 @@ namespace XO.Tests
         }
 
         [Fact]
-        public void DriverLibraryThatFailsToLoadIsSkipped()
+        public void DriverScanSkipsLibrariesThatFailToLoadAndTypesThatCannotBeCreated()
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             string broken = Path.Combine(folder, "Broken.dll");
+            string drivers = Path.Combine(folder, "TestDrivers.dll");
             File.WriteAllText(broken, "not a library");
+            // An interface and an abstract base come before the one driver of the library.
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters(new[] { typeof(IDeviceEnumerator).Assembly.Location }, drivers),
+                "using System.Collections.Generic; using XO.DeviceModel;" +
+                "public interface IMoreDriver : IDeviceEnumerator { }" +
+                "public abstract class DriverBase : IDeviceEnumerator {" +
+                "  public DriverInformation DriverInformation { get { return new DriverInformation(\"Test\", \"XO\"); } }" +
+                "  public abstract IEnumerable<IDevice> Enumerate(); }" +
+                "public class TestDriver : DriverBase { public override IEnumerable<IDevice> Enumerate() { return new IDevice[0]; } }");
+            Assert.False(built.Errors.HasErrors);
             try
             {
                 DeviceDriverManager.Initialize(folder);
-                Assert.Equal("Simulated Scope", DeviceDriverManager.Driver.Single().DriverInformation.Name);
+                Assert.Equal(new[] { "Simulated Scope", "Test" }, DeviceDriverManager.Driver.Select(driver => driver.DriverInformation.Name).OrderBy(name => name));
             }
-            finally { File.Delete(broken); }
+            finally
+            {
+                File.Delete(broken);
+                File.Delete(drivers);
+                DeviceDriverManager.Initialize(folder);
+            }
         }
 
         [Fact]
@@ -126,8 +146,71 @@ namespace XO.Tests
             });
         }
 
+        /// <summary>A driver whose search waits until released; one without information fails its search.</summary>
+        class WaitingDriver : IDeviceEnumerator
+        {
+            readonly DriverInformation information;
+            readonly IDevice[] devices;
+            public readonly ManualResetEvent Release = new ManualResetEvent(false);
+
+            public WaitingDriver(DriverInformation information, params IDevice[] devices)
+            {
+                this.information = information;
+                this.devices = devices;
+            }
+
+            public DriverInformation DriverInformation { get { return information; } }
+
+            public IEnumerable<IDevice> Enumerate()
+            {
+                Release.WaitOne();
+                return devices;
+            }
+        }
+
+        static void WithDriver(IDeviceEnumerator driver, Action body)
+        {
+            FieldInfo field = typeof(DeviceDriverManager).GetField("driver", BindingFlags.Static | BindingFlags.NonPublic);
+            object found = field.GetValue(null);
+            field.SetValue(null, new[] { driver });
+            try { body(); }
+            finally { field.SetValue(null, found); }
+        }
+
         [Fact]
-        public void ThreadCaptureHandsEachBlockOnceAndRefusesASecondStart()
+        public void DeviceDialogStaysOpenOnAFailedSearchAndClosesWhatALateSearchFinds()
+        {
+            Ui.Run(() =>
+            {
+                WithDriver(new WaitingDriver(null), () =>
+                {
+                    DeviceSelectionForm dialog = new DeviceSelectionForm();
+                    dialog.Show();
+                    ListView list = Ui.Get<ListView>(dialog, "listViewDevices");
+                    Ui.WaitFor(() => list.Items.Count == 1);
+                    list.Items[0].Selected = true;
+                    Ui.Get<Button>(dialog, "buttonSelect").PerformClick();
+                    Assert.True(dialog.Visible);
+                    Assert.Null(dialog.Device);
+                    dialog.Close();
+                });
+
+                IDevice late = Ui.Drivers[0].Enumerate().First();
+                WaitingDriver slow = new WaitingDriver(new DriverInformation("Slow", "XO"), late);
+                WithDriver(slow, () =>
+                {
+                    DeviceSelectionForm dialog = new DeviceSelectionForm();
+                    Ui.When<DeviceSelectionForm>(shown => { shown.Close(); return true; });
+                    Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+                    slow.Release.Set();
+                    Ui.WaitFor(() => Ui.Get<IAsyncResult>(dialog, "deviceEnumeratorResult") == null);
+                    Assert.Equal(DeviceStates.Closed, late.State);
+                });
+            });
+        }
+
+        [Fact]
+        public void ThreadCaptureHandsEachBlockOnceRefusesASecondStartAndStopsAHeldWorker()
         {
             IConverter converter = (IConverter)Ui.Drivers[0].Enumerate().First();
             converter.Open();
@@ -156,6 +239,13 @@ namespace XO.Tests
             Assert.False(converter.Busy);
             capture.GetData();
             Assert.Null(capture.GetData());
+
+            // Stop aborts a worker that a Data handler holds too long, and the worker ends without an error.
+            capture.Data += (sender, args) => Thread.Sleep(5000);
+            data.Reset();
+            capture.Start();
+            Assert.True(data.WaitOne(5000));
+            capture.Stop();
             converter.Close();
         }
     }
