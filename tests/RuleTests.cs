@@ -13,7 +13,7 @@ using Xunit;
 
 namespace XO.Tests
 {
-    /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+    /// <summary>The rules, branches and error paths that the features rest on.</summary>
     public class RuleTests
     {
         [Fact]
@@ -21,14 +21,14 @@ namespace XO.Tests
         {
             Ui.Run(() =>
             {
-                MainForm form = JobTests.Open(JobTests.TwoChannels);
-                AquisitionSetup[] timebases = JobTests.Combo(form, "comboBoxTimebase").Items.Cast<AquisitionSetup>().ToArray();
+                MainForm form = FeatureTests.Open(FeatureTests.TwoChannels);
+                AquisitionSetup[] timebases = FeatureTests.Combo(form, "comboBoxTimebase").Items.Cast<AquisitionSetup>().ToArray();
                 // 20000 samples need 200 MS/s over 100 us: the best 100 MS/s gives 10000, 50 % off.
                 double[] expected = { 200e-6, 500e-6, 1e-3, 2e-3, 5e-3, 10e-3, 20e-3, 50e-3, 100e-3, 200e-3, 500e-3, 1, 2, 5 };
                 Assert.Equal(expected, timebases.Select(t => t.Time));
                 Assert.All(timebases, t => Assert.InRange(t.SampleCount, 10001, 29999));
                 Assert.All(timebases, t => Assert.Equal((long)Math.Ceiling(t.SamplingRate * t.Time), t.SampleCount));
-                Assert.Equal("50 ms", JobTests.Combo(form, "comboBoxTimebase").Text);
+                Assert.Equal("50 ms", FeatureTests.Combo(form, "comboBoxTimebase").Text);
             });
         }
 
@@ -37,12 +37,12 @@ namespace XO.Tests
         {
             Ui.Run(() =>
             {
-                MainForm form = JobTests.Open(JobTests.TwoChannels);
-                JobTests.Capture(form);
-                JobTests.Combo(form, "comboBoxRangeChannelA").SelectedIndex = 0;
-                JobTests.Combo(form, "comboBoxRangeChannelB").SelectedIndex = 0;
+                MainForm form = FeatureTests.Open(FeatureTests.TwoChannels);
+                FeatureTests.Capture(form);
+                FeatureTests.Combo(form, "comboBoxRangeChannelA").SelectedIndex = 0;
+                FeatureTests.Combo(form, "comboBoxRangeChannelB").SelectedIndex = 0;
                 Ui.WaitFor(() => !Ui.Get<bool>(form, "running"));
-                Assert.Equal("Stopped", JobTests.Status(form));
+                Assert.Equal("Stopped", FeatureTests.Status(form));
             });
         }
 
@@ -58,7 +58,7 @@ namespace XO.Tests
                 form.Show();
                 Ui.WaitFor(() => cancelled);
                 Ui.AnswerMessage(DialogResult.OK, text => message = text);
-                JobTests.PressSpace(form);
+                FeatureTests.PressSpace(form);
                 Assert.False(Ui.Get<bool>(form, "running"));
             });
             Assert.Equal("Please open a Converter first", message);
@@ -70,13 +70,13 @@ namespace XO.Tests
             string message = null;
             Ui.Run(() =>
             {
-                MainForm form = JobTests.Open(JobTests.FourChannels);
-                JobTests.Capture(form);
+                MainForm form = FeatureTests.Open(FeatureTests.FourChannels);
+                FeatureTests.Capture(form);
                 Ui.AnswerMessage(DialogResult.OK, text => message = text);
                 Ui.Get<IDevice>(form, "device").Close();
                 Ui.WaitFor(() => message != null);
                 Assert.Null(Ui.Get<IConverter>(form, "converter"));
-                Assert.Equal("Stopped", JobTests.Status(form));
+                Assert.Equal("Stopped", FeatureTests.Status(form));
             });
             Assert.Equal("Converter was disconnected", message);
         }

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace XO.Tests
 {
-    /// <summary>One test a job, through the forms as the program joins them.</summary>
-    public class JobTests
+    /// <summary>One test a feature, run through the forms as the program joins them.</summary>
+    public class FeatureTests
     {
         internal const int TwoChannels = 0, FourChannels = 1;
 
