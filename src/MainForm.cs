@@ -785,8 +785,7 @@ public partial class MainForm : System.Windows.Forms.Form
 						comboBoxRangeChannelA.Enabled=true;
 						
 						foreach( ChannelCouplingItem coupling in ChannelCouplingItem.Wrap( converterModel.Channel[0].SupportedCouplings ) ) {
-							ChannelCouplings c=(ChannelCouplings)coupling;
-							comboBoxCouplingChannelA.Items.Add( c );
+							comboBoxCouplingChannelA.Items.Add( (ChannelCouplings)coupling );
 						}
 						comboBoxCouplingChannelA.SelectedItem=converterModel.Channel[0].Coupling;
 						comboBoxCouplingChannelA.Enabled=true;
@@ -797,7 +796,7 @@ public partial class MainForm : System.Windows.Forms.Form
 						if(1<converterModel.Channel.Count) {
 							comboBoxRangeChannelB.Items.Add( "Off" );
 							foreach(VoltageRangeItem range in converterModel.Channel[1].AvailableRanges ) {
-								comboBoxRangeChannelB.Items.Add( (VoltageRangeItem)range );
+								comboBoxRangeChannelB.Items.Add( range );
 							}
 							if(converterModel.Channel[1].Enabled)
 								comboBoxRangeChannelB.SelectedItem=converterModel.Channel[1].Range;
@@ -817,7 +816,7 @@ public partial class MainForm : System.Windows.Forms.Form
 							if(2<converterModel.Channel.Count) {
 								comboBoxRangeChannelC.Items.Add( "Off" );
 								foreach(VoltageRangeItem range in converterModel.Channel[2].AvailableRanges ) {
-									comboBoxRangeChannelC.Items.Add( (VoltageRangeItem)range );
+									comboBoxRangeChannelC.Items.Add( range );
 								}
 								if(converterModel.Channel[2].Enabled)
 									comboBoxRangeChannelC.SelectedItem=converterModel.Channel[2].Range;
@@ -837,7 +836,7 @@ public partial class MainForm : System.Windows.Forms.Form
 								if(3<converterModel.Channel.Count) {
 									comboBoxRangeChannelD.Items.Add( "Off" );
 									foreach(VoltageRangeItem range in converterModel.Channel[3].AvailableRanges ) {
-										comboBoxRangeChannelD.Items.Add( (VoltageRangeItem)range );
+										comboBoxRangeChannelD.Items.Add( range );
 									}
 									if(converterModel.Channel[3].Enabled)
 										comboBoxRangeChannelD.SelectedItem=converterModel.Channel[3].Range;
@@ -869,7 +868,7 @@ public partial class MainForm : System.Windows.Forms.Form
 					
 					#region Basic Triggering
 					if( converterModel.Trigger!=null ) {
-						ITriggerModel trigger=(ITriggerModel)converterModel.Trigger;
+						ITriggerModel trigger=converterModel.Trigger;
 
 						comboBoxBasicTriggeringMode.Items.Clear();
 						comboBoxBasicTriggeringMode.Items.Add( TriggerModes.None );
