@@ -12,7 +12,7 @@ namespace SnS.Units
     public class Unit
     {
         private static readonly string[] prefixes = { "f", "p", "n", "µ", "m", "", "k", "M", "G", "T" };
-        private const int unitPrefix = 5;
+        private const int noPrefixIndex = 5;
 
         private readonly string symbol;
         private readonly string quantity;
@@ -39,9 +39,9 @@ namespace SnS.Units
                 return (value == 0 ? "0" : value.ToString(CultureInfo.InvariantCulture)) + " " + symbol;
             }
             int exponent = (int)Math.Floor(Math.Log10(Math.Abs(value)) / 3);
-            exponent = Math.Max(-unitPrefix, Math.Min(prefixes.Length - 1 - unitPrefix, exponent));
+            exponent = Math.Max(-noPrefixIndex, Math.Min(prefixes.Length - 1 - noPrefixIndex, exponent));
             double scaled = Math.Round(value / Math.Pow(1000, exponent), 2);
-            return scaled.ToString("0.##", CultureInfo.InvariantCulture) + " " + prefixes[exponent + unitPrefix] + symbol;
+            return scaled.ToString("0.##", CultureInfo.InvariantCulture) + " " + prefixes[exponent + noPrefixIndex] + symbol;
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace SnS.Units
                 int index = last == "u" ? Array.IndexOf(prefixes, "µ") : Array.IndexOf(prefixes, last);
                 if (index >= 0)
                 {
-                    exponent = "e" + (3 * (index - unitPrefix)).ToString(CultureInfo.InvariantCulture);
+                    exponent = "e" + (3 * (index - noPrefixIndex)).ToString(CultureInfo.InvariantCulture);
                     s = s.Substring(0, s.Length - 1).TrimEnd();
                 }
             }
